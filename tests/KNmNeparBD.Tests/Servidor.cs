@@ -27,12 +27,21 @@ namespace KNmNeparBD.Tests
             host = KNmNeparServer.Program.Abrir(Puerto);
         }
 
-        // As the Delphi client does: create the class, connect, log in.
-        public KNmNepar Conectar(string usuario, string clave, out int codigo, out object datos, out string error)
+        // As the Delphi client does: create the class and connect.
+        public KNmNepar Nuevo()
         {
             KNmNepar nepar = new KNmNepar();
             nepar.Set_Appserver("localhost:" + Puerto, "KNmNeparWCF");
-            codigo = nepar.ProgramLogin(new object[] { usuario, clave }, out datos, out error);
+            return nepar;
+        }
+
+        // Connects and logs in as "ana" with the given password.
+        public KNmNepar Conectar(string clave)
+        {
+            KNmNepar nepar = Nuevo();
+            object datos;
+            string error;
+            nepar.ProgramLogin(new object[] { "ana", clave }, out datos, out error);
             return nepar;
         }
 
