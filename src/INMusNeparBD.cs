@@ -314,13 +314,13 @@ namespace KNmNeparBD
             {
                 p_data_out = 0;
                 p_txtError = CommunicationError.Message;
-                return (0);
+                return (1);
             }
             catch (TimeoutException Message)
             {
                 p_data_out = 0;
                 p_txtError = Message.Message;
-                return (0);
+                return (1);
             }
             catch (Exception ex)
             {

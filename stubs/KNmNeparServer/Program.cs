@@ -14,7 +14,7 @@ namespace KNmNeparServer
         public static ServiceHost Abrir(int puerto)
         {
             ServiceHost host = new ServiceHost(typeof(ServicioKNmNepar));
-            host.AddServiceEndpoint(typeof(IKNmNeparWCF), new NetTcpBinding(SecurityMode.None), "net.tcp://localhost:" + puerto + "/KNmNeparWCF");
+            host.AddServiceEndpoint(typeof(IKNmNeparWCF), new NetTcpBinding(SecurityMode.Transport), "net.tcp://localhost:" + puerto + "/KNmNeparWCF");
             host.Description.Behaviors.Find<ServiceDebugBehavior>().IncludeExceptionDetailInFaults = true;
             host.Open();
             return host;

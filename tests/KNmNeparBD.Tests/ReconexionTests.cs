@@ -45,7 +45,7 @@ namespace KNmNeparBD.Tests
             Assert.Contains("Timeout", inactivo.Message);
             Assert.Contains("El tiempo de inactividad ha sido superado", inactivo.Message);
 
-            Assert.Equal(0, login.ProgramLogin(new object[] { "ana", "clave" }, out datos, out error));
+            Assert.Equal(1, login.ProgramLogin(new object[] { "ana", "clave" }, out datos, out error));
             Assert.Equal(0, datos);
             Assert.NotEmpty(error);
         }
