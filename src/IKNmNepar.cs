@@ -7,7 +7,7 @@ namespace KNmNeparBD
     [GuidAttribute("A086099F-116B-431A-896F-DB7077A3E551")]
     public interface IKNmNepar
     {
-        void Set_Appserver(string valueA, string valueB);
+        void Set_Appserver(string pStServidor, string pStServicio);
 
         int ProgramLogin(object p_data_in, out object p_data_out, out string p_txtError);
 

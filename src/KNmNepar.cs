@@ -18,18 +18,18 @@ namespace KNmNeparBD
         #region Funciones Generales
         private void InicializaServer()
         {
-            Set_Appserver(g_valueA, g_valueB);
+            Set_Appserver(g_servidor, g_servicio);
             if (ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1)
             {
                 throw new System.Runtime.InteropServices.COMException(g_Txterror);
             }
         }
 
-        public void Set_Appserver(string valueA, string valueB)
+        public void Set_Appserver(string pStServidor, string pStServicio)
         {
-            g_valueA = valueA;
-            g_valueB = valueB;
-            com = new ServiceWrapper<IKNmNeparWCF>(valueA, valueB).Channel;
+            g_servidor = pStServidor;
+            g_servicio = pStServicio;
+            com = new ServiceWrapper<IKNmNeparWCF>(pStServidor, pStServicio).Channel;
         }
 
         private void OnChannelFaulted(object sender, EventArgs e)
@@ -292,8 +292,8 @@ namespace KNmNeparBD
         object g_data_in;
         object g_data_out;
         string g_Txterror;
-        string g_valueA;
-        string g_valueB;
+        string g_servidor;
+        string g_servicio;
 
         public int ProgramLogin(object p_data_in, out object p_data_out, out string p_txtError)
         {
@@ -316,10 +316,10 @@ namespace KNmNeparBD
                 p_txtError = CommunicationError.Message;
                 return (1);
             }
-            catch (TimeoutException Message)
+            catch (TimeoutException TimeoutError)
             {
                 p_data_out = 0;
-                p_txtError = Message.Message;
+                p_txtError = TimeoutError.Message;
                 return (1);
             }
             catch (Exception ex)

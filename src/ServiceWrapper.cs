@@ -9,10 +9,10 @@ namespace KactusDiscovery
         #endregion
 
         #region Funciones Generales
-        // valueA: servidor y puerto (localhost:8523); valueB: nombre del servicio (KNmNeparWCF)
-        public ServiceWrapper(string valueA, string valueB)
+        // servidor: host y puerto (localhost:8523); servicio: nombre del servicio (KNmNeparWCF)
+        public ServiceWrapper(string servidor, string servicio)
         {
-            ChannelFactory<T> factory = new ChannelFactory<T>(new NetTcpBinding(SecurityMode.Transport), new EndpointAddress("net.tcp://" + valueA + "/" + valueB));
+            ChannelFactory<T> factory = new ChannelFactory<T>(new NetTcpBinding(SecurityMode.Transport), new EndpointAddress("net.tcp://" + servidor + "/" + servicio));
             Channel = factory.CreateChannel();
         }
         #endregion
