@@ -1,6 +1,5 @@
 using System;
 using System.ServiceModel;
-using System.ServiceModel.Security;
 using System.Runtime.InteropServices;
 using KactusDiscovery;
 using KNmNeparBD.ServiceReference;
@@ -116,7 +115,7 @@ namespace KNmNeparBD
 
             if (Params is DBNull) { Params = ""; }
 
-            if (Params is object[] && !(Params is DBNull))
+            if (Params is object[])
             {
                 pParams = (object[])Params;
             }
@@ -300,9 +299,8 @@ namespace KNmNeparBD
             try
             {
                 g_data_in = p_data_in;
-                object[] pDataIN = (object[])p_data_in;
-                object[] pDataOUT = null;
-                int result = com.ProgramLogin(pDataIN, out pDataOUT, out p_txtError);
+                object[] pDataOUT;
+                int result = com.ProgramLogin((object[])p_data_in, out pDataOUT, out p_txtError);
                 p_data_out = pDataOUT;
                 return result;
             }
@@ -314,13 +312,13 @@ namespace KNmNeparBD
             {
                 p_data_out = 0;
                 p_txtError = CommunicationError.Message;
-                return (1);
+                return 1;
             }
             catch (TimeoutException TimeoutError)
             {
                 p_data_out = 0;
                 p_txtError = TimeoutError.Message;
-                return (1);
+                return 1;
             }
             catch (Exception ex)
             {
@@ -411,9 +409,8 @@ namespace KNmNeparBD
         {
             try
             {
-                object[] pArrProgramaIN = (object[])pArrPrograma;
                 object[] pList;
-                com.BuscarPathProgramaArreglo(pArrProgramaIN, pStParams, pStTipUsua, pStCodUsua, out pList);
+                com.BuscarPathProgramaArreglo((object[])pArrPrograma, pStParams, pStTipUsua, pStCodUsua, out pList);
                 pDataOUT = pList;
             }
             catch (FaultException ex)
@@ -438,9 +435,7 @@ namespace KNmNeparBD
         {
             try
             {
-                object[] pDataINArreglo = (object[])pDataIN;
-                int lReturn=com.GenerarRMT(pDataINArreglo);
-                return lReturn;
+                return com.GenerarRMT((object[])pDataIN);
             }
             catch (FaultException ex)
             {
@@ -464,8 +459,7 @@ namespace KNmNeparBD
         {
             try
             {
-                object[] pDataINArreglo = (object[])pDataIN;
-                com.AsignaEmpresa(pDataINArreglo);
+                com.AsignaEmpresa((object[])pDataIN);
             }
             catch (FaultException ex)
             {
@@ -489,9 +483,8 @@ namespace KNmNeparBD
         {
             try
             {
-                object[] pDataINArreglo = (object[])pDataIN;
                 object[] pList;
-                int lReturn=com.EjecutarSQL(pDataINArreglo, out  pList, out  pStError);
+                int lReturn = com.EjecutarSQL((object[])pDataIN, out pList, out pStError);
                 pDataOUT= pList;
                 return lReturn;
             }
@@ -503,9 +496,8 @@ namespace KNmNeparBD
             {
                 InicializaServer();
 
-                object[] pDataINArreglo = (object[])pDataIN;
                 object[] pList;
-                int lReturn = com.EjecutarSQL(pDataINArreglo, out  pList, out pStError);
+                int lReturn = com.EjecutarSQL((object[])pDataIN, out pList, out pStError);
                 pDataOUT = pList;
                 return lReturn;
             }
@@ -513,9 +505,8 @@ namespace KNmNeparBD
             {
                 InicializaServer();
 
-                object[] pDataINArreglo = (object[])pDataIN;
                 object[] pList;
-                int lReturn = com.EjecutarSQL(pDataINArreglo, out  pList, out pStError);
+                int lReturn = com.EjecutarSQL((object[])pDataIN, out pList, out pStError);
                 pDataOUT = pList;
                 return lReturn;
             }
